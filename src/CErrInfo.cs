@@ -57,9 +57,8 @@ namespace PRITATO.KaiFaPingTai.Base
                 { };
             }
 
-            // OpenWrite puts the position at the start of an existing file. Each call therefore
-            // writes from offset zero over the old bytes instead of adding to the end.
-            using (FileStream fs = File.OpenWrite(srcFilePath))
+            // Append mode adds each call's text after the existing content, as WriteLog does.
+            using (FileStream fs = File.Open(srcFilePath, FileMode.Append))
             {
                 // The BOM flag only affects GetPreamble. GetBytes returns no byte order mark, so
                 // none is written here.

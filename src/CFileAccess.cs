@@ -70,9 +70,8 @@ namespace PRITATO.KaiFaPingTai.Base
                     return r_Msg;
                 }
 
-                // OpenOrCreate does not truncate. When the new content is shorter than the file,
-                // the old bytes after it remain.
-                FileStream fs = new FileStream(as_filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                // Create replaces an existing file, so it holds just what is written.
+                FileStream fs = new FileStream(as_filename, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                 BinaryWriter writer = new BinaryWriter(fs, System.Text.Encoding.UTF8);
 
                 byte[] bytes = System.Text.Encoding.UTF8.GetBytes(as_FileData);

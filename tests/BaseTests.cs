@@ -36,7 +36,7 @@ namespace PRITATO.KaiFaPingTai.Base.Tests
         }
 
         [Fact]
-        public void ErrorLog_AddsTimedEntries_AndWritesDebugText()
+        public void ErrorLog_AddsTimedEntries_AndDebugTextAtTheEnd()
         {
             if (Directory.Exists(Root + "/log")) Directory.Delete(Root + "/log", true);
             CErrInfo err = new CErrInfo();
@@ -48,7 +48,8 @@ namespace PRITATO.KaiFaPingTai.Base.Tests
                 File.ReadAllText(Root + "/log/PRITATO_KaiFaPingTai.log"));
 
             CErrInfo.WriteDebugInfo("first message");
-            Assert.Equal("first message", File.ReadAllText(Root + "/log/KaiFaPingTai.log"));
+            CErrInfo.WriteDebugInfo("next");
+            Assert.Equal("first messagenext", File.ReadAllText(Root + "/log/KaiFaPingTai.log"));
         }
 
         [Fact]
@@ -64,8 +65,8 @@ namespace PRITATO.KaiFaPingTai.Base.Tests
             Assert.Equal("", CFileAccess.ReaFileToByte(dir + "/b.bin", out bytes));
             Assert.Equal(new byte[] { 1, 2, 3 }, bytes);
 
-            Assert.Equal("", CFileAccess.WriteFile_UTF8(dir + "/c.txt", "xyz"));
-            CFileAccess.ReadFileToString(dir + "/c.txt", out read);
+            Assert.Equal("", CFileAccess.WriteFile_UTF8(dir + "/a.txt", "xyz"));
+            CFileAccess.ReadFileToString(dir + "/a.txt", out read);
             Assert.Equal("xyz", read);
         }
 
