@@ -20,6 +20,7 @@ PGPASSWORD=kaifapingtai psql -q -h 127.0.0.1 -U kaifapingtai -d kaifapingtai -v 
   -f src/schema.sql -f stubs/sqlserver.sql
 
 dotnet build tests/Tests.csproj -nologo -v q
+dotnet build examples/ShowUser/ShowUser.csproj -nologo -v q
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
 for part in -notrait -trait; do
   MONO_IOMAP=all mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll $part Host=Web
