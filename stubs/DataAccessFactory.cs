@@ -1,6 +1,5 @@
 // Stand-in for the maker's data-access library (PRITATO.DataAccess), which can't be had:
 // the provider, the connection's properties and the factory that makes an IDataAccess.
-using System;
 using System.Collections.Generic;
 
 namespace PRITATO.DataAccess
