@@ -27,10 +27,7 @@ namespace PRITATO.DataAccess.util
         /// </summary>
         public static string GetDataAccessConnectString(string provider, string serverId)
         {
-            ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings[serverId];
-            if (setting == null)
-                throw new ConfigurationErrorsException("No connection string named " + serverId);
-            return setting.ConnectionString;
+            return ConfigurationManager.ConnectionStrings[serverId].ConnectionString;
         }
     }
 }
