@@ -82,9 +82,7 @@ namespace PRITATO.KaiFaPingTai.Base
             }
             finally
             {
-                // objDA is still null if the DatabaseProperty setup or the factory call threw, so
-                // this Close can raise a new exception that replaces the one caught above.
-                objDA.Close();
+                if (objDA != null) objDA.Close();
                 objDA = null;
             }
 
@@ -96,10 +94,8 @@ namespace PRITATO.KaiFaPingTai.Base
                 {
                     if (objDS.Tables[0].Rows[0]["CiXu"] != System.DBNull.Value)
                     {
-                        // Convert.ToInt32 narrows the result, so a column maximum above
-                        // Int32.MaxValue throws here even though the method returns long. For
-                        // example, a maximum of 40 with a step of 4 gives 44.
-                        maxValue = System.Convert.ToInt32(objDS.Tables[0].Rows[0]["CiXu"]);
+                        // For example, a maximum of 40 with a step of 4 gives 44.
+                        maxValue = System.Convert.ToInt64(objDS.Tables[0].Rows[0]["CiXu"]);
                         maxValue += intStep;
 
                     }
@@ -150,7 +146,7 @@ namespace PRITATO.KaiFaPingTai.Base
                 objDA.Open();
                 objDS = objDA.ExecuteDataset(_InnerSQL);
                 // The connection is closed here and again in finally, so Close must tolerate being
-                // called twice. If setup throws, objDA is null in finally.
+                // called twice.
                 objDA.Close();
                 if (objDS.Tables[0].Rows.Count > 0)
                 {
@@ -165,13 +161,11 @@ namespace PRITATO.KaiFaPingTai.Base
             catch (Exception ex)
             {
                 this._InnerSQL = ex.Message + ":" + this._InnerSQL;
-                // Only this overload returns the error message. The single-value overload below
-                // returns an empty string even after an exception.
                 strMsg = ex.Message;
             }
             finally
             {
-                objDA.Close();
+                if (objDA != null) objDA.Close();
                 objDA = null;
             }
 
@@ -213,8 +207,8 @@ namespace PRITATO.KaiFaPingTai.Base
             }
             catch (Exception ex)
             {
-                // The exception is recorded only in InnerSQL, and strMsg stays empty.
                 this._InnerSQL = ex.Message + ":" + this._InnerSQL;
+                strMsg = ex.Message;
             }
             finally
             {
@@ -370,7 +364,7 @@ namespace PRITATO.KaiFaPingTai.Base
             }
             finally
             {
-                objDA.Close();
+                if (objDA != null) objDA.Close();
                 objDA = null;
             }
 
@@ -380,9 +374,7 @@ namespace PRITATO.KaiFaPingTai.Base
                 {
                     if (objDS.Tables[0].Rows[0]["maxvalue"] != System.DBNull.Value)
                     {
-                        // The same Int32 narrowing applies as in GetMaxCiXu, even for a long
-                        // column.
-                        maxValue = System.Convert.ToInt32(objDS.Tables[0].Rows[0]["maxvalue"]);
+                        maxValue = System.Convert.ToInt64(objDS.Tables[0].Rows[0]["maxvalue"]);
                         maxValue += intStep;
 
                     }
@@ -442,7 +434,7 @@ namespace PRITATO.KaiFaPingTai.Base
             }
             finally
             {
-                objDA.Close();
+                if (objDA != null) objDA.Close();
                 objDA = null;
             }
             return ds;
@@ -477,7 +469,7 @@ namespace PRITATO.KaiFaPingTai.Base
             }
             finally
             {
-                objDA.Close();
+                if (objDA != null) objDA.Close();
                 objDA = null;
             }
 
@@ -524,7 +516,7 @@ namespace PRITATO.KaiFaPingTai.Base
                 }
                 finally
                 {
-                    objDA.Close();
+                    if (objDA != null) objDA.Close();
                     objDA = null;
                 }
             }
@@ -566,7 +558,7 @@ namespace PRITATO.KaiFaPingTai.Base
                 }
                 finally
                 {
-                    objDA.Close();
+                    if (objDA != null) objDA.Close();
                     objDA = null;
                 }
             }

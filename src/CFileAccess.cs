@@ -59,6 +59,7 @@ namespace PRITATO.KaiFaPingTai.Base
         public static String WriteFile_UTF8(String as_filename, String as_FileData)
         {
             String r_Msg = "";
+            FileStream fs = null;
 
             try
             {
@@ -71,7 +72,7 @@ namespace PRITATO.KaiFaPingTai.Base
                 }
 
                 // Create replaces an existing file, so it holds just what is written.
-                FileStream fs = new FileStream(as_filename, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+                fs = new FileStream(as_filename, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                 BinaryWriter writer = new BinaryWriter(fs, System.Text.Encoding.UTF8);
 
                 byte[] bytes = System.Text.Encoding.UTF8.GetBytes(as_FileData);
@@ -87,6 +88,7 @@ namespace PRITATO.KaiFaPingTai.Base
             }
             catch (Exception er)
             {
+                if (fs != null) fs.Close();
                 r_Msg = er.Message;
             }
             return r_Msg;

@@ -160,7 +160,7 @@ namespace PRITATO.KaiFaPingTai.Base
 
         public long WuJiDanWeiJieDianBiaoShi
         {
-            get { return _YiJiDanWeiJieDianBiaoShi; }
+            get { return _WuJiDanWeiJieDianBiaoShi; }
         }
         public long LiuJiDanWeiJieDianBiaoShi
         {
@@ -222,7 +222,7 @@ namespace PRITATO.KaiFaPingTai.Base
                     {
                         r_Msg = "不是有效用户!";
                     }
-                    dbReader.Dispose();
+                    if (dbReader != null) dbReader.Dispose();
                     dbReader = null;
                 }
             }
@@ -291,8 +291,9 @@ namespace PRITATO.KaiFaPingTai.Base
 
                 String Counter = "";
                 // Counter is parsed only when the lookup returns no error. A failed lookup leaves
-                // HasOthers false and the method still returns an empty message.
-                if (oResultInfo.GetOnlyFieldValue(strSql, "Counter", ref Counter) == "")
+                // HasOthers false and returns the lookup's message.
+                r_Msg = oResultInfo.GetOnlyFieldValue(strSql, "Counter", ref Counter);
+                if (r_Msg == "")
                 {
                     // More than one row means the person holds an assignment at more than one
                     // node.

@@ -45,10 +45,10 @@ namespace PRITATO.KaiFaPingTai.Base
             script.Append("<script language=javascript>");
             script.Append("var h = window.screen.availHeight;");
             script.Append("var w = window.screen.availWidth;");
-            // The size is written with the server culture's ToString, so a culture that uses a
-            // decimal comma would produce broken script.
-            script.Append("var objh = " + intHeight + ";");
-            script.Append("var objw = " + intWidth + ";");
+            // The size is written with the invariant culture, so the script has a decimal point
+            // whatever the server culture.
+            script.Append("var objh = " + intHeight.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";");
+            script.Append("var objw = " + intWidth.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";");
             script.Append("var Settop = (h-objh)/ 2;");
             script.Append("var Setleft = (w-objw)/ 2;");
             script.Append("window.open('");
@@ -57,9 +57,9 @@ namespace PRITATO.KaiFaPingTai.Base
             script.Append(HttpUtility.JavaScriptStringEncode(aryParam));
             script.Append("',");
             script.Append("'height=");
-            script.Append(intHeight);
+            script.Append(intHeight.ToString(System.Globalization.CultureInfo.InvariantCulture));
             script.Append(",width=");
-            script.Append(intWidth);
+            script.Append(intWidth.ToString(System.Globalization.CultureInfo.InvariantCulture));
             // The quotes end the JavaScript string literal at this point, so Settop and Setleft
             // are joined in when the script runs in the browser.
             script.Append(",top='+Settop+'");

@@ -54,7 +54,7 @@ namespace PRITATO.KaiFaPingTai.Base.Tests
             value = "old";
             Assert.Equal("", db.GetOnlyFieldValue("select User_Name from Sys_User where BiaoShi = 0", ref value));
             Assert.Equal("", value);
-            Assert.Equal("", db.GetOnlyFieldValue("select * from NoSuchTable", ref value));
+            Assert.Contains("nosuchtable", db.GetOnlyFieldValue("select * from NoSuchTable", ref value));
             Assert.Contains("nosuchtable", db.InnerSQL);
         }
 
