@@ -8,11 +8,9 @@ if ! dpkg -s mono-complete postgresql >/dev/null 2>&1; then
   apt-get update
   DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete postgresql
 fi
-# A machine made from an image may keep the lock files of a server that no longer runs; a live
-# process that happens to hold the same number would stop PostgreSQL from starting.
-if ! pgrep -x postgres >/dev/null; then
-  rm -f /var/run/postgresql/.s.PGSQL.*.lock /var/run/postgresql/*.pid /var/lib/postgresql/*/main/postmaster.pid
-fi
+# A machine made from an image may keep the socket lock file of a server that no longer runs; a
+# live process that happens to hold its number would stop PostgreSQL from starting.
+if ! pgrep -x postgres >/dev/null; then rm -f /var/run/postgresql/.s.PGSQL.*.lock; fi
 service postgresql start
 
 su postgres -c "psql -q -v ON_ERROR_STOP=1" <<'SQL'
