@@ -1,4 +1,4 @@
-#region ͷ/自身引用
+#region 头/自身引用
 using System;
 using System.Text;
 using System.Web;
