@@ -123,11 +123,9 @@ namespace PRITATO.KaiFaPingTai.Base
         /// <param name="tableName"></param>
         public long GetMaxCiXu(string tableName)
         {
-            long maxValue = 0L;
             // This uses the static iStep, which defaults to 4. Because iStep is public and static,
             // changing it affects every instance.
-            maxValue = GetMaxCiXu(tableName, iStep);
-            return maxValue;
+            return GetMaxCiXu(tableName, iStep);
         }
 
         public string GetOnlyFieldValue(string _InnerSQL, string FiledName, ref string FiledValue)
@@ -254,7 +252,7 @@ namespace PRITATO.KaiFaPingTai.Base
                 // Convert.ToDateTime uses the current culture, so the same string can pass on one
                 // server and fail on another. A null string converts to DateTime.MinValue and
                 // counts as a date.
-                DateTime ts = Convert.ToDateTime(strValue);
+                Convert.ToDateTime(strValue);
                 return true;
             }
             catch
@@ -294,7 +292,7 @@ namespace PRITATO.KaiFaPingTai.Base
             {
                 // The value is checked against the Int32 range. A number that only fits in Int64
                 // is reported as not an int. A null string converts to 0 and passes.
-                Int64 ts = Convert.ToInt32(strValue);
+                Convert.ToInt32(strValue);
                 return true;
             }
             catch
@@ -308,7 +306,7 @@ namespace PRITATO.KaiFaPingTai.Base
         {
             try
             {
-                Int64 ts = Convert.ToInt64(strValue);
+                Convert.ToInt64(strValue);
                 return true;
             }
             catch
@@ -322,7 +320,7 @@ namespace PRITATO.KaiFaPingTai.Base
         {
             try
             {
-                Single ts = Convert.ToSingle(strValue);
+                Convert.ToSingle(strValue);
                 return true;
             }
             catch
@@ -397,9 +395,7 @@ namespace PRITATO.KaiFaPingTai.Base
         }
         public long GetMaxValue(string tableName, string fieldName)
         {
-            long maxValue = 0L;
-            maxValue = GetMaxValue(tableName, fieldName, iStep);
-            return maxValue;
+            return GetMaxValue(tableName, fieldName, iStep);
         }
 
         #endregion
@@ -460,7 +456,7 @@ namespace PRITATO.KaiFaPingTai.Base
                 objDA.Open();
                 // The DataSet passed in is handed to ExecuteDataset under asTablName. On failure,
                 // the same ds is returned unchanged.
-                ds = objDA.ExecuteDataset(asSQL, (DataSet)ds, asTablName);
+                ds = objDA.ExecuteDataset(asSQL, ds, asTablName);
 
             }
             catch (Exception ex)

@@ -54,7 +54,7 @@ namespace PRITATO.KaiFaPingTai.Base
             {
                 //创建文件
                 using (FileStream fs = File.Create(srcFilePath))
-                { };
+                { }
             }
 
             // Append mode adds each call's text after the existing content, as WriteLog does.
@@ -80,7 +80,7 @@ namespace PRITATO.KaiFaPingTai.Base
             {
                 //创建文件
                 using (FileStream fs = File.Create(srcFilePath))
-                { };
+                { }
             }
 
             String strLog = "";

@@ -173,7 +173,7 @@ namespace PRITATO.KaiFaPingTai.Base
                 // December 2008 gives "200812".
                 String DocStoragePath = CAppConfig.GetDocRootPath();
                 //文件夹结构 服务器标识+业务标识+文件夹类型+年月, 如：1\ZiJinYL\ATTACHFILE\20089\*.*
-                sResult = CombinePath(DocStoragePath, @"\" + asFuWuQiBiaoShi + @"\" + asBusyCode + @"\" + asFolderType + @"\" + DateTime.Now.Year + DateTime.Now.Month + @"\"); ;
+                sResult = CombinePath(DocStoragePath, @"\" + asFuWuQiBiaoShi + @"\" + asBusyCode + @"\" + asFolderType + @"\" + DateTime.Now.Year + DateTime.Now.Month + @"\");
 
                 if (!Directory.Exists(sResult))
                 {
@@ -199,9 +199,8 @@ namespace PRITATO.KaiFaPingTai.Base
             String strReturn = "";
             try
             {
-                string sText = asText;
                 UTF8Encoding encoding = new UTF8Encoding();
-                Byte[] bytes = encoding.GetBytes(sText);
+                Byte[] bytes = encoding.GetBytes(asText);
                 // A null input throws inside the try block, so the method returns "".
                 strReturn = Convert.ToBase64String(bytes);
             }
