@@ -9,7 +9,7 @@ namespace PRITATO.KaiFaPingTai.Base
     /// </summary>
     public class CAppConfig
     {
-        private static string _FilePath = "PRITATO_KaiFaPingTai";
+        private static string _KeyPrefix = "PRITATO_KaiFaPingTai";
 
         public static string FuWuQiBiaoShi = "PRITATO_KaiFaPingTai";
         public CAppConfig()
@@ -20,7 +20,7 @@ namespace PRITATO.KaiFaPingTai.Base
             string strPath = "";
             // Keys are built from the prefix, for example PRITATO_KaiFaPingTai_DocPath. A missing
             // key gives an empty path.
-            strPath = ConfigurationManager.AppSettings[_FilePath + "_DocPath"];
+            strPath = ConfigurationManager.AppSettings[_KeyPrefix + "_DocPath"];
             if (strPath == null) strPath = "";
             return strPath;
         }
@@ -28,7 +28,7 @@ namespace PRITATO.KaiFaPingTai.Base
         public static bool IsWriteDebugLog()
         {
             string strIsWrite = "";
-            strIsWrite = ConfigurationManager.AppSettings[_FilePath + "_IsWriteDebugLog"];
+            strIsWrite = ConfigurationManager.AppSettings[_KeyPrefix + "_IsWriteDebugLog"];
             try
             {
                 // A missing key (null) converts to false. Any text other than true or false
@@ -44,7 +44,7 @@ namespace PRITATO.KaiFaPingTai.Base
         public static string DebugLogPath()
         {
             string strPath = "";
-            strPath = ConfigurationManager.AppSettings[_FilePath + "_LogPath"];
+            strPath = ConfigurationManager.AppSettings[_KeyPrefix + "_LogPath"];
             // This default applies only when the key is absent. An empty value is returned as it
             // is.
             if (strPath == null) strPath = "C:\\KaiFaPingTai";

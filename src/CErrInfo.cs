@@ -62,8 +62,8 @@ namespace PRITATO.KaiFaPingTai.Base
             {
                 // The BOM flag only affects GetPreamble. GetBytes returns no byte order mark, so
                 // none is written here.
-                Byte[] title = new UTF8Encoding(true).GetBytes(asDebugInfo);
-                fs.Write(title, 0, title.Length);
+                Byte[] bytes = new UTF8Encoding(true).GetBytes(asDebugInfo);
+                fs.Write(bytes, 0, bytes.Length);
             }
         }
 
@@ -93,8 +93,8 @@ namespace PRITATO.KaiFaPingTai.Base
                 strLog += "时间：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "    错误源：" + _ErrSource + "\r\n";
                 strLog += "信息：" + _ErrMessage + "\r\n\r\n";
 
-                Byte[] title = new UTF8Encoding(true).GetBytes(strLog);
-                fs.Write(title, 0, title.Length);
+                Byte[] bytes = new UTF8Encoding(true).GetBytes(strLog);
+                fs.Write(bytes, 0, bytes.Length);
             }
         }
     }
